@@ -53,6 +53,9 @@ public class GameController : MonoBehaviour
         foreach (var map in maps)
             map.target = IsPlayerInCar ? CurrentCar.controller.transform : fpsInput.FPSmotor.FPSmain;
 
+        // The horn of the car the game starts with, so the horn works before any enter request.
+        carHorn = CurrentCar.controller.GetComponentInChildren<Horn>();
+
         // Stops map projection of the car one second after start.
         CurrentCar.controller.GetComponent<CarMapProjectable>().Invoke("StopProjection", 1);
         carCamera.gameObject.SetActive(IsPlayerInCar);
@@ -128,7 +131,7 @@ public class GameController : MonoBehaviour
                 GameState.DefaultCar = holder.state.id;
             }
         }
-        else if (car.isPlayerIn)
+        else if (!arg && car.isPlayerIn)
         {
             car.Exit();
         }

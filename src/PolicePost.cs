@@ -53,8 +53,7 @@ public class PolicePost : ColliderTrigger
 			c.transform.localPosition = Vector3.zero;
 			c.transform.localRotation = Quaternion.identity;
 
-			// The horn is looked up only when a car is spawned, so it is null without cars;
-			// OnPolicemanHit then uses it unchecked.
+			// The horn is looked up only when a car is spawned, so it is null without cars.
 			policeHorn = GetComponentInChildren<Horn>();
 			policeHorn.source.loop = true;
 		}
@@ -97,7 +96,7 @@ public class PolicePost : ColliderTrigger
 
 	public void OnPolicemanHit()
 	{
-		policeHorn.Play();
+		if (policeHorn) policeHorn.Play();
 		policeman.OnCaughtCriminal();
 		ui.OnPolicemanHit();
 		GlobalEvents.OnPlayerArrested(POLICEMAN_HIT);

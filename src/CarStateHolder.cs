@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarStateHolder : MonoBehaviour
+{
+    public CarState state;
+}
