@@ -293,15 +293,7 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             Object copy;
-            if (value is Object && map.TryGetValue((Object)value, out copy)) return copy;
-            var array = value as Array;
-            if (array != null && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
-            {
-                var result = (Array)array.Clone();
-                for (int i = 0; i < result.Length; i++) result.SetValue(Remap(result.GetValue(i), map), i);
-                return result;
-            }
-            return value;
+            return value is Object && map.TryGetValue((Object)value, out copy) ? copy : value;
         }
 
         #endregion

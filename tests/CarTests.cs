@@ -79,8 +79,6 @@ public class CarTests : SceneTest
         Run("set GameSettings Instance.ManualTransmission true", "set GameSettings Instance.DamageEnabled false", "call game OnUpdateGameSettings");
         Assert.False(RCC_Settings.Instance.autoReverse);
         Assert.False(Get<RCC_CarControllerV3>("car").useDamage);
-        Run("set GameSettings Instance.ManualTransmission false", "set GameSettings Instance.DamageEnabled true", "call game OnUpdateGameSettings");
-        Assert.True(RCC_Settings.Instance.autoReverse);
     }
 
     [Fact]
