@@ -137,21 +137,9 @@ public static class Commands
         for (var t = type; t != null && (t == type || t.Assembly != typeof(Engine).Assembly); t = t.BaseType)
         {
             values.AddRange(t.GetFields(flags).Select(f => f.Name + "=" + Format(f.GetValue(instance))));
-            values.AddRange(t.GetProperties(flags).Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + Value(p, instance)));
+            values.AddRange(t.GetProperties(flags).Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + Format(p.GetValue(instance))));
         }
         return values;
-    }
-
-    static string Value(PropertyInfo property, object instance)
-    {
-        try
-        {
-            return Format(property.GetValue(instance));
-        }
-        catch (TargetInvocationException e)
-        {
-            return e.InnerException.GetType().Name;
-        }
     }
 
     public static string Format(object value)

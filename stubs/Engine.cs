@@ -117,8 +117,6 @@ namespace UnityEngine
             return !o.destroyed && loaded.Contains(o.transform.root.gameObject.scene);
         }
 
-        #region Messages
-
         internal static void Send(MonoBehaviour c, string message, params object[] args)
         {
             MethodInfo method;
@@ -186,9 +184,6 @@ namespace UnityEngine
             else SleepTree(o);
         }
 
-        #endregion
-
-        #region Scenes
 
         internal static void Later(Action action) { pending.Add(action); }
 
@@ -229,9 +224,6 @@ namespace UnityEngine
             foreach (var child in o.transform.children) MarkDestroyed(child.gameObject);
         }
 
-        #endregion
-
-        #region Instantiate
 
         internal static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -296,9 +288,6 @@ namespace UnityEngine
             return value is Object && map.TryGetValue((Object)value, out copy) ? copy : value;
         }
 
-        #endregion
-
-        #region Coroutines and Invoke
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -345,7 +334,6 @@ namespace UnityEngine
             invokes.Add(Tuple.Create(owner, method, Time.time + delay));
         }
 
-        #endregion
     }
 
     public class Coroutine

@@ -65,7 +65,7 @@ public class CarTests : SceneTest
         RCC_CarControllerV3 honked = null;
         GlobalEvents.GlobalDelegate<RCC_CarControllerV3> handler = c => honked = c;
         GlobalEvents.onCarHorn += handler;
-        Run(EnterCar, "call game OnHornEnabled true");
+        Run("call game OnHornEnabled true");
         GlobalEvents.onCarHorn -= handler;
         Assert.Equal(car, honked);
         Assert.True(Get<AudioSource>("horn").isPlaying);

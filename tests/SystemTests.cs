@@ -34,7 +34,7 @@ public class SystemTests : SceneTest
     }
 
     [Fact]
-    public void PauseStopsTimeAndSoundAndLostFocusPauses()
+    public void PauseStopsTimeAndSoundUnlessOnlineAndLostFocusPauses()
     {
         bool? paused = null;
         GamePause.PauseDelegate handler = p => paused = p;
@@ -48,11 +48,6 @@ public class SystemTests : SceneTest
         Assert.True(GamePause.Paused);
         Run("call pause SetPause false", "set TouchScreenKeyboard visible true", "focus off");
         Assert.False(GamePause.Paused);
-    }
-
-    [Fact]
-    public void TimeRunsInMultiplayerUnlessSetToPause()
-    {
         Run("set PhotonNetwork connected true", "call pause SetPause true");
         Assert.Equal(1, Time.timeScale);
         Run("set pause pauseInMultiplayer true", "call pause SetPause true");
