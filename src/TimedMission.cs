@@ -19,7 +19,7 @@ public abstract class TimedMission : Mission
 
 	protected override void OnMissionEnd(bool success)
 	{
-		StopCoroutine(timer);
+		if (timer != null) StopCoroutine(timer);
 		timer = null;
 	}
 
