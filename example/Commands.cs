@@ -60,12 +60,7 @@ public static class Commands
         staticType = o ? null : new[] { typeof(GameController).Assembly, typeof(Engine).Assembly }
             .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name);
         if (!o && staticType == null) throw new ArgumentException("no object or class named " + name);
-        return o ? Scripts(o).ToArray<object>() : new object[] { null };
-    }
-
-    static Component[] Scripts(GameObject o)
-    {
-        return o.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == o).ToArray();
+        return o ? o.GetComponents<object>() : new object[] { null };
     }
 
     static string Call(string target, string method, string[] args)
@@ -168,6 +163,6 @@ public static class Commands
         var o = Find(text);
         if (!o) throw new ArgumentException("no object named " + text);
         if (type == typeof(GameObject)) return o;
-        return Scripts(o).First(type.IsInstanceOfType);
+        return o.GetComponents<Component>().First(type.IsInstanceOfType);
     }
 }
