@@ -205,11 +205,11 @@ public class VictimMission : Mission
 
 	void Victim_onReachDestination(MissionHuman human)
 	{
-		// Reached only on the rescue path, where victimSitPlace was set when a bandit died.
-		victimSitPlace.Occupy();
+		// Reached only on the rescue path; with no free seat the victim rides at the car's position.
+		if (victimSitPlace) victimSitPlace.Occupy();
 
 		victim.SetStage(2);
-		victim.transform.SetParent(victimSitPlace.transform);
+		victim.transform.SetParent(victimSitPlace ? victimSitPlace.transform : gameController.CurrentCar.controller.transform);
 		victim.transform.localPosition = Vector3.zero;
 		victim.transform.localRotation = Quaternion.identity;
 

@@ -40,6 +40,14 @@ public class VictimTests : SceneTest
     }
 
     [Fact]
+    public void WithNoFreeSeatTheVictimRidesInTheCar()
+    {
+        Run("call seat1 Occupy", "call seat2 Occupy", "call seat3 Occupy", "call rescue StartMission", "call bandit1 Hit pistol player", "wait 7");
+        Assert.Equal(Find("car").transform, Find("victim").transform.parent);
+        Assert.Equal("airport: victim_destination", string.Join(";", rescue.Targets));
+    }
+
+    [Fact]
     public void KillingTheVictimSidesWithTheBanditsAndTheBodyGoesToTheHuckster()
     {
         Run("call rescue StartMission", "call victim Hit pistol player");
