@@ -87,6 +87,7 @@ public class VictimMission : Mission
 	protected override void OnMissionStart()
 	{
 		stage = MissionState.UNDEFINED;
+		UpdateTriggers();
 		UpdateHumans();
 
 		victim.onReachDestination += Victim_onReachDestination;

@@ -37,6 +37,8 @@ public class VictimTests : SceneTest
         Run("in airport car");
         Assert.Equal(money + 1000, Money);
         Assert.False(Get<SitPlace>("seat1").Occupied);
+        Run("out airport car", "set rescue enabled false", "set rescue enabled true", "call rescue StartMission");
+        Assert.False(Find("airport").activeSelf);
     }
 
     [Fact]
