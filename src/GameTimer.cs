@@ -17,14 +17,14 @@ public class GameTimer : MonoBehaviour
             if (!PlayerPrefs.HasKey(PrefsTag))
             {
                 ExtendedPrefs.SetLong(PrefsTag, Now);
-                mFirstlaunchDate = Now;
+                mFirstLaunchDate = Now;
             }
-            else mFirstlaunchDate = ExtendedPrefs.GetLong(PrefsTag);
-            return mFirstlaunchDate;
+            else mFirstLaunchDate = ExtendedPrefs.GetLong(PrefsTag);
+            return mFirstLaunchDate;
         }
     }
 
-    static long mFirstlaunchDate = 0;
+    static long mFirstLaunchDate = 0;
 
     void Awake()
     {

@@ -27,7 +27,7 @@ public abstract class GlobalEvents
     public static event GlobalDelegate<string> onPlayerArrested;
     public static event GlobalDelegate onPlayerDrowned;
     public static event GlobalDelegate<CarState> onCarBought;
-    public static event GlobalDelegate<CarState> onWatchedSppedUpDeliveryReward;
+    public static event GlobalDelegate<CarState> onWatchedSpeedUpDeliveryReward;
     public static event GlobalDelegate<WorldPickupItem> onWorldItemPickedUp;
     public static event GlobalDelegate<string, PhotonPlayerHolder> onChatMessageSent;
     public static event GlobalDelegate<TimedBonusStage, int> onDailyBonusEarned;
@@ -70,7 +70,7 @@ public abstract class GlobalEvents
         if (onMissionEnd != null)
             onMissionEnd(mission, success);
     }
-    public static void OnQualitylevelChanged(int level)
+    public static void OnQualityLevelChanged(int level)
     {
         if (onQualityLevelChanged != null)
             onQualityLevelChanged(level);
@@ -105,10 +105,6 @@ public abstract class GlobalEvents
         if (onPlayerDrowned != null)
             onPlayerDrowned();
     }
-    /// <summary>
-    /// The event backing this raiser is spelled onWatchedSppedUpDeliveryReward; subscribe under
-    /// that name, since the raiser name differs.
-    /// </summary>
     public static void OnCarBought(CarState car)
     {
         if (onCarBought != null)
@@ -116,8 +112,8 @@ public abstract class GlobalEvents
     }
     public static void OnWatchedSpeedUpDeliveryReward(CarState car)
     {
-        if (onWatchedSppedUpDeliveryReward != null)
-            onWatchedSppedUpDeliveryReward(car);
+        if (onWatchedSpeedUpDeliveryReward != null)
+            onWatchedSpeedUpDeliveryReward(car);
     }
     public static void OnWorldItemPickedUp(WorldPickupItem item)
     {

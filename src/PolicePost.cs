@@ -40,7 +40,7 @@ public class PolicePost : ColliderTrigger
 	public bool CarInPost { get; set; }
 	public RCC_CarControllerV3 Car { get; private set; }
 	public bool IsCarStopped { get; private set; }
-	public bool IsCriminalCaptired { get; private set; }
+	public bool IsCriminalCaptured { get; private set; }
 
 	void Awake()
 	{
@@ -78,7 +78,7 @@ public class PolicePost : ColliderTrigger
 
 			// Entering the outer box only attaches the UI; speed counts only after the inner
 			// trigger sets CarInPost.
-			IsCriminalCaptired = IsCarStopped = CarInPost = false;
+			IsCriminalCaptured = IsCarStopped = CarInPost = false;
 			ui.AttachPost(this);
 		}
 	}
@@ -89,7 +89,7 @@ public class PolicePost : ColliderTrigger
 		if (Utilities.IsMaskContainsLayer(mask, c.gameObject.layer))
 		{
 			Car = null;
-			IsCriminalCaptired = IsCarStopped = CarInPost = false;
+			IsCriminalCaptured = IsCarStopped = CarInPost = false;
 			ui.DetachPost();
 		}
 	}
@@ -104,7 +104,7 @@ public class PolicePost : ColliderTrigger
 
 	void FixedUpdate()
 	{
-		if (Car && !IsCriminalCaptired && CarInPost && Car.speed > limitSpeed)
+		if (Car && !IsCriminalCaptured && CarInPost && Car.speed > limitSpeed)
 		{
 			StopCar();
 		}
@@ -126,7 +126,7 @@ public class PolicePost : ColliderTrigger
 		ui.OnCarStopped();
 		// Set at once so FixedUpdate cannot trigger a second arrest while the car is still too
 		// fast.
-		IsCriminalCaptired = true;
+		IsCriminalCaptured = true;
 		policeman.OnCaughtCriminal();
 		if (policeHorn) policeHorn.Play();
 

@@ -21,7 +21,7 @@ public class TrailerTransportation : TimedMission
 	Vector3 originTrailerPos;
 	Quaternion originTrailerRot;
 	TrailerInteractiveThumb thumb;
-	Rigidbody trailerRIg;
+	Rigidbody trailerRig;
 
 	protected override void Awake()
 	{
@@ -31,7 +31,7 @@ public class TrailerTransportation : TimedMission
 		originTrailerPos = trailer.transform.position;
 		originTrailerRot = trailer.transform.rotation;
 		thumb = trailer.GetComponentInChildren<TrailerInteractiveThumb>();
-		trailerRIg = trailer.GetComponent<Rigidbody>();
+		trailerRig = trailer.GetComponent<Rigidbody>();
 	}
 
 	void Trailer_onConnectionStateChanged(Trailer trailer, bool connected)
@@ -59,7 +59,7 @@ public class TrailerTransportation : TimedMission
 		base.OnMissionStart();
 		// The trailer stays kinematic while waiting so it cannot drift before the run; physics
 		// turns on at start.
-		trailerRIg.isKinematic = false;
+		trailerRig.isKinematic = false;
 
 		endTrigger.gameObject.SetActive(false);
 		thumb.gameObject.SetActive(true);
@@ -81,7 +81,7 @@ public class TrailerTransportation : TimedMission
 		thumb.gameObject.SetActive(false);
 		trailer.gameObject.SetActive(true);
 		// The hitch point stays hidden until start and the trailer is frozen in place.
-		trailerRIg.isKinematic = true;
+		trailerRig.isKinematic = true;
 	}
 
 	protected override void OnReward()

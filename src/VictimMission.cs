@@ -187,7 +187,7 @@ public class VictimMission : Mission
 		{
 			stage = MissionState.HELP_VICTIM;
 
-			StartCoroutine(MakeBanditsEngry());
+			StartCoroutine(MakeBanditsAngry());
 
 			victimSitPlace = gameController.CurrentCar.behaviour.GetSitPlace();
 			// With no free seat or no door to enter by, the victim walks to the car's position
@@ -246,7 +246,7 @@ public class VictimMission : Mission
 		if (t) t.gameObject.SetActive(enabled);
 	}
 
-	IEnumerator MakeBanditsEngry()
+	IEnumerator MakeBanditsAngry()
 	{
 		foreach (MissionHuman human in bandits)
 		{
