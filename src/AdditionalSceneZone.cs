@@ -15,7 +15,7 @@ public class AdditionalSceneZone : MonoBehaviour
     }
 
     public LayerMask mask = 0;
-    public ZoneType type = 0;
+    public ZoneType type = ZoneType.LOAD;
 
     [HideInInspector]
     public int sceneIndex = 0;

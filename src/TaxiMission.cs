@@ -112,7 +112,7 @@ public class TaxiMission : Mission
 		bool reachedAll = true;
 		foreach (SitPlace p in places.Values)
 		{
-			if (!p || (p && !p.Occupied)) reachedAll = false;
+			if (!p || !p.Occupied) reachedAll = false;
 		}
 
 		if (reachedAll)
